@@ -1,0 +1,18 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Position values for banner ads.
+    /// </summary>
+    public enum AdPosition
+    {
+        /// <summary>
+        /// Values are explicit, so reordering members does not change their numbers.
+        /// </summary>
+        Top = 0,
+        Bottom = 1,
+        TopLeft = 2,
+        TopRight = 3,
+        BottomLeft = 4,
+        BottomRight = 5
+    };
+}
