@@ -44,7 +44,8 @@ public class StepNet : MonoBehaviour
 		Save,
 		Error,
 		DeleteConfirm,
-		Off
+		Off,
+		Login
 	}
 	
 	/// <summary>
