@@ -342,7 +342,7 @@ public class AudioPlayback : AuxController
 
 	/// <summary>
 	/// Restores a song text made by SaveData: notes, settings and sounds, then the controls show
-	/// them. Throws on text it cannot read, before anything is changed.
+	/// them. Throws on text it cannot read.
 	/// </summary>
 	public void LoadData(string data)
 	{
