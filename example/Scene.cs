@@ -175,7 +175,8 @@ public static class Scene
 		options.saveSpot = new Texture();
 		playback.autoPlayButton = options.autoPlayButton;
 
-		Add<PHPHandler>("PHPHandler");
+		PHPHandler php = Add<PHPHandler>("PHPHandler");
+		php.localUrl = Environment.GetEnvironmentVariable("STEPNET_URL") ?? php.localUrl;
 		LoaderWheel wheel = Add<LoaderWheel>("Loader");
 		wheel.wheel = Make("LoaderWheel");
 		wheel.wheel.SetActive(false);

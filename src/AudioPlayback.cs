@@ -41,9 +41,9 @@ public class AudioPlayback : AuxController
 	float nextStep;
 	AudioClip[][] clips=new AudioClip[3][];
 
-	// Settings before the pages in the song text: bpm, key, scale, three tones, three volumes,
+	// Settings before the pages in the song text: key, scale, three tones, three volumes,
 	// three effects switches, delay time, level and decay, reverb level and decay.
-	const int settingCount=17;
+	const int settingCount=16;
 
 	public static AudioPlayback Instance
 	{
@@ -273,7 +273,7 @@ public class AudioPlayback : AuxController
 	{
 		SoundLoader loader=SoundLoader.Instance;
 		EffectsController effects=EffectsController.Instance;
-		List<float> values=new List<float>{bpm,(int)loader.currentKey,(int)loader.currentScale};
+		List<float> values=new List<float>{(int)loader.currentKey,(int)loader.currentScale};
 		for(int c=0;c<3;c++)
 		{
 			values.Add(loader.GetToneForChannel((Channel)c));
@@ -354,22 +354,21 @@ public class AudioPlayback : AuxController
 			values[i]=float.Parse(fields[i],CultureInfo.InvariantCulture);
 		}
 		pages=read;
-		bpm=values[0];
 		SoundLoader loader=SoundLoader.Instance;
-		loader.currentKey=(SoundLoader.Key)values[1];
-		loader.currentScale=(SoundLoader.Scale)values[2];
+		loader.currentKey=(SoundLoader.Key)values[0];
+		loader.currentScale=(SoundLoader.Scale)values[1];
 		for(int c=0;c<3;c++)
 		{
-			loader.NewSounds((Channel)c,(int)values[3+c]);
-			SetVolume(values[6+c],(Channel)c);
-			ToggleEffects(values[9+c]==1,(Channel)c);
+			loader.NewSounds((Channel)c,(int)values[2+c]);
+			SetVolume(values[5+c],(Channel)c);
+			ToggleEffects(values[8+c]==1,(Channel)c);
 		}
 		EffectsController effects=EffectsController.Instance;
-		effects.ChangeDelayTime((EffectsController.DelayTime)values[12]);
-		effects.SetDelayLevel(values[13]);
-		effects.SetDelayDecay(values[14]);
-		effects.SetReverbLevel(values[15]);
-		effects.SetReverbDecay(values[16]);
+		effects.ChangeDelayTime((EffectsController.DelayTime)values[11]);
+		effects.SetDelayLevel(values[12]);
+		effects.SetDelayDecay(values[13]);
+		effects.SetReverbLevel(values[14]);
+		effects.SetReverbDecay(values[15]);
 		SetChannel(currentChannel);
 		foreach(ChannelController controller in channelControllers)
 		{

@@ -230,6 +230,7 @@ public class OptionsControl : AuxController
 				if(GUI.Button(new Rect(promptPanel.x+promptPanel.width*0.5f+20,promptPanel.y+250,100,40),"CLOSE"))
 				{
 					mode=Mode.Off;
+					InputManager.Instance.allowed=true;
 				}
 
 				if(GUI.Button(new Rect(promptPanel.x+promptPanel.width*0.5f-120,promptPanel.y+250,100,40),"STEP/NET"))
@@ -267,6 +268,7 @@ public class OptionsControl : AuxController
 			if(GUI.Button(new Rect(loadPanel.x+30,loadPanel.y+190,100,40),"CLOSE"))
 			{
 				mode=Mode.Off;
+				InputManager.Instance.allowed=true;
 			}
 		}
 		break;

@@ -22,8 +22,8 @@ public static class Game
 		Environment.SetEnvironmentVariable("PLATFORM", platform);
 		Environment.SetEnvironmentVariable("SOCIAL_USER_ID", user);
 		Environment.SetEnvironmentVariable("SOCIAL_USER_NAME", user);
+		Environment.SetEnvironmentVariable("STEPNET_URL", gateway ?? "http://localhost:1/unityphp/");
 		Scene.Build();
-		PHPHandler.Instance.localUrl = gateway ?? "http://localhost:1/unityphp/";
 	}
 
 	// A fresh start with no saved preferences, the tutorial closed.

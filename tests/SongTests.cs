@@ -62,7 +62,9 @@ public class SongTests
 		string song = AudioPlayback.Instance.SaveData();
 		Options().mode = OptionsControl.Mode.Share;
 		Assert.Contains("textarea (410, 340, 460, 1) " + song + " [selected]", Game.Run("wait 0.05\nscreen"));
-		Game.Run("button CLOSE\nclick New\nbutton NEW");
+		Assert.Contains("This will clear the current song.", Game.Run("button CLOSE\nclick New\nscreen"));
+		Options().mode = OptionsControl.Mode.LoadShared;
+		Assert.Contains("This will clear the current song.", Game.Run("button CLOSE\nclick New\nscreen\nbutton NEW"));
 		Options().mode = OptionsControl.Mode.LoadShared;
 		Assert.Contains("PLEASE SUPPLY SONG DATA", Game.Run("button LOAD\nscreen\nbutton CLOSE"));
 		Options().mode = OptionsControl.Mode.LoadShared;
@@ -83,8 +85,8 @@ public class SongTests
 			Assert.DoesNotContain(",", song);
 			Assert.Equal(-1, song.IndexOfAny(new[] { '"', '\'', '\\' }));
 			Game.Start();
-			string output = Game.Run("key Escape\nclick Load\nbutton 350 250\nclick Perc\nclick Play\nwait 0.3\nlook Key-C on\nlook Scale-Dorian on\nlook Ins2Tone3 on\nlook Ins2Fx on\nlook PercVolume\nlook Delay-Half on\nlook DelayLevel\nlook ReverbDecay");
-			Assert.Contains("audio: PercAudio plays Kit1/5 at 0.3; echo delay 1333.333 decay 0.5 wet 0.2; reverb level -500 decay 5.05", output);
+			string output = Game.Run("key Escape\nclick Load\nbutton 350 250\nclick Perc\nclick Play\nwait 0.3\nlook Key-C on\nlook Scale-Dorian on\nlook Ins2Tone3 on\nlook Ins2Fx on\nlook PercVolume\nlook Delay-Half on\nlook DelayLevel\nlook ReverbDecay\nlook TempoText");
+			Assert.Contains("audio: PercAudio plays Kit1/5 at 0.3; echo delay 1000 decay 0.5 wet 0.2; reverb level -500 decay 5.05", output);
 			Assert.Contains("Key-C on", output);
 			Assert.Contains("Scale-Dorian on", output);
 			Assert.Contains("Ins2Tone3 on", output);
@@ -93,6 +95,7 @@ public class SongTests
 			Assert.Contains("Delay-Half on", output);
 			Assert.Contains("DelayLevel (0.2, 0, 0)", output);
 			Assert.Contains("ReverbDecay (0.5, 0, 0)", output);
+			Assert.Contains("TempoText (0, 0, 0) 120.0", output);
 			Assert.Equal(song, AudioPlayback.Instance.SaveData());
 		}
 		finally
@@ -108,7 +111,7 @@ public class SongTests
 		string song = AudioPlayback.Instance.SaveData();
 		string[] fields = song.Split(' ');
 		string lastPage = fields[fields.Length - 1];
-		foreach (string bad in new[] { "", song + " 0", song.Replace("120 7", "120 x"), song.Replace(" " + lastPage, " " + lastPage + "0"), song.Replace(" " + lastPage, " " + lastPage.Substring(4) + "zzzz") })
+		foreach (string bad in new[] { "", song + " 0", "x" + song.Substring(1), song.Replace(" " + lastPage, " " + lastPage + "0"), song.Replace(" " + lastPage, " " + lastPage.Substring(4) + "zzzz") })
 		{
 			Assert.ThrowsAny<Exception>(() => AudioPlayback.Instance.LoadData(bad));
 			Assert.Equal(song, AudioPlayback.Instance.SaveData());
