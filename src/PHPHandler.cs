@@ -134,10 +134,8 @@ public sealed class PHPHandler : MonoBehaviour
 					Debug.Log("PHPHandler response from " + fn + " : " + test.text);
 				}
 				
-				// Every backslash is removed before decoding. The cast then requires the response
-				// to be a top-level JSON array.
-				string safe = test.text.Replace("\\", string.Empty);
-				ArrayList jsd = (ArrayList) MiniJSON.JsonDecode(safe);
+				// The cast requires the response to be a top-level JSON array.
+				ArrayList jsd = (ArrayList) MiniJSON.JsonDecode(test.text);
 				
 				if(callback != null)
 				{

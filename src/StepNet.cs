@@ -368,9 +368,9 @@ public class StepNet : MonoBehaviour
 				if ( searchCount > StepNetDataManager.Instance.rowsPerPage )
 				{
 					allowArrows = true;
-					// totalPages is the last zero-based page. With 25 results and 10 per page,
-					// floor(2.5) = 2, and the label shows "of 3".
-					totalPages = Mathf.FloorToInt( ( float )searchCount / ( float )StepNetDataManager.Instance.rowsPerPage );
+					// totalPages is the last zero-based page. With 20 results and 10 per page,
+					// floor(1.9) = 1, and the label shows "of 2".
+					totalPages = Mathf.FloorToInt( ( float )( searchCount - 1 ) / ( float )StepNetDataManager.Instance.rowsPerPage );
 				}
 			}
 			else
@@ -382,7 +382,7 @@ public class StepNet : MonoBehaviour
 					if ( totalCount > StepNetDataManager.Instance.rowsPerPage )
 					{
 						allowArrows = true;
-						totalPages = Mathf.FloorToInt( ( float )totalCount / ( float )StepNetDataManager.Instance.rowsPerPage );
+						totalPages = Mathf.FloorToInt( ( float )( totalCount - 1 ) / ( float )StepNetDataManager.Instance.rowsPerPage );
 					}
 				}
 			}

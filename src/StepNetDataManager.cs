@@ -67,8 +67,7 @@ public class StepNetDataManager : MonoBehaviour
 	
 	public void RateSong( int songId, string userId, int direction )
 	{
-		// No error callback is passed here.
-		PHPHandler.Instance.Request( "StepSequencer.rateSong", OnSongRated, new object[] { userId, songId, direction } );
+		PHPHandler.Instance.Request( "StepSequencer.rateSong", OnSongRated, OnStepNetError, new object[] { userId, songId, direction } );
 	}
 
 	private void OnSongRated(ArrayList data)
@@ -244,10 +243,17 @@ public class StepNetDataManager : MonoBehaviour
 	#region RATINGS	
 	public void GetRatings( string userId, UserManager.LoggedInCallback callback )
 	{
-        // Stored so OnRatings can call it once the ratings arrive.
+        // Stored so OnRatings or OnRatingsError can call it once the request ends.
         loggedInCallback = callback;
 
-        PHPHandler.Instance.Request("StepSequencer.getUserRatings", OnRatings, new object[] { userId});
+        PHPHandler.Instance.Request("StepSequencer.getUserRatings", OnRatings, OnRatingsError, new object[] { userId});
+	}
+
+	private void OnRatingsError( string message )
+	{
+		// Sign-in itself succeeded, so the user is logged in without the ratings and the error is shown.
+		loggedInCallback();
+		OnStepNetError( message );
 	}
 
 	private void OnRatings( ArrayList data )

@@ -55,6 +55,8 @@ public class StepNetTests : IDisposable
 		Assert.Contains("Tune0", output);
 		output = Game.Run("button 600 285\nscreen\nlook NowPlaying\nlook Rate\nclick Play\nwait 0.01");
 		Assert.StartsWith("NowPlaying (0, 0, 0) Star by Bo (+2)\naudio: Ins1Audio plays Lead1/3", output);
+		gateway.Call("newSongWithClient", "Hit,Jo \"DJ\" Lee,j," + song + ",0");
+		Assert.Contains("Jo \"DJ\" Lee", Game.Run("click StepNet\nbutton Latest\nscreen"));
 	}
 
 	[Fact]
@@ -108,6 +110,10 @@ public class StepNetTests : IDisposable
 		string output = Game.Run("button CLOSE\nclick StepNet\nscreen");
 		Assert.Contains("There was an Error:", output);
 		Assert.Contains("Connection refused", output);
+		Game.Start(null, "ann", url);
+		output = Game.Run("wait 0.05\nscreen");
+		Assert.Contains("There was an Error:", output);
+		Assert.Contains("ann Logged In", output);
 	}
 
 	[Fact]
@@ -124,5 +130,9 @@ public class StepNetTests : IDisposable
 		Assert.Contains("RateDown", Game.Run("click StepNet\nbutton 600 285\nlook Rate"));
 		Game.Run("click RateDown");
 		Assert.Contains("\"rating\":2", gateway.Call("getFeaturedSongs", null));
+		Start("cy");
+		Game.Run("click StepNet\nbutton 600 285");
+		gateway.Stop();
+		Assert.Contains("Connection refused", Game.Run("click RateUp\nwait 0.05\nscreen"));
 	}
 }
