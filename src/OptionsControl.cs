@@ -317,9 +317,9 @@ public class OptionsControl : AuxController
 					}
 				}
 
-				// Despite its name, this is a horizontal offset: -50 centres the 100-wide button.
-				float startY=-50;
-				if(GUI.Button(new Rect(savePanel.x+savePanel.width*0.5f+startY,savePanel.y+425,100,40),"CLOSE"))
+				// -50 centres the 100-wide button.
+				float offsetX=-50;
+				if(GUI.Button(new Rect(savePanel.x+savePanel.width*0.5f+offsetX,savePanel.y+425,100,40),"CLOSE"))
 				{
 					mode=Mode.Off;
 					InputManager.Instance.allowed=true;
@@ -394,8 +394,8 @@ public class OptionsControl : AuxController
 						}
 					}
 				}
-				float startY=-50;
-				if(GUI.Button(new Rect(savePanel.x+savePanel.width*0.5f+startY,savePanel.y+425,100,40),"CLOSE"))
+				float offsetX=-50;
+				if(GUI.Button(new Rect(savePanel.x+savePanel.width*0.5f+offsetX,savePanel.y+425,100,40),"CLOSE"))
 				{
 					mode=Mode.Off;
 					InputManager.Instance.allowed=true;
