@@ -109,8 +109,8 @@ public sealed class PHPHandler : MonoBehaviour
 				Debug.Log("Calling function " + fn);
 			}
 			
-			WWW test = new WWW (apiUrl, vars);
-			yield return test;
+			WWW www = new WWW (apiUrl, vars);
+			yield return www;
 			callCount--;
 			// The count is clamped to zero so a stray decrement cannot keep the wheel hidden on
 			// later calls.
@@ -120,32 +120,32 @@ public sealed class PHPHandler : MonoBehaviour
 				LoaderWheel.Instance.Hide();
 			}
 			
-			if (test.error != null)
+			if (www.error != null)
 			{
 				if(errorCallback != null)
 				{
-					errorCallback(test.error);
+					errorCallback(www.error);
 				}
 			}
 			else
 			{
 				if(debugMode)
 				{
-					Debug.Log("PHPHandler response from " + fn + " : " + test.text);
+					Debug.Log("PHPHandler response from " + fn + " : " + www.text);
 				}
 				
 				// The cast requires the response to be a top-level JSON array.
-				ArrayList jsd = (ArrayList) MiniJSON.JsonDecode(test.text);
+				ArrayList data = (ArrayList) MiniJSON.JsonDecode(www.text);
 				
 				if(callback != null)
 				{
-					callback(jsd);
+					callback(data);
 				}
 			}
 			
 			// Reached on both the success and error paths, so the WWW is always disposed after a
 			// finished request.
-			test.Dispose();
+			www.Dispose();
 		}
 		else
 		{
