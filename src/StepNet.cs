@@ -197,7 +197,7 @@ public class StepNet : MonoBehaviour
 		{
 			GUIContent sub = new GUIContent( subTitles[ ( int )mode ] );
 			
-			if ( ( int )mode == 0 )
+			if ( mode == Mode.Featured )
 				sub.image = featureStar;
 			
 			if ( mode == Mode.SearchResults )
@@ -370,7 +370,7 @@ public class StepNet : MonoBehaviour
 					allowArrows = true;
 					// totalPages is the last zero-based page. With 20 results and 10 per page,
 					// floor(1.9) = 1, and the label shows "of 2".
-					totalPages = Mathf.FloorToInt( ( float )( searchCount - 1 ) / ( float )StepNetDataManager.Instance.rowsPerPage );
+					totalPages = Mathf.FloorToInt( ( float )( searchCount - 1 ) / StepNetDataManager.Instance.rowsPerPage );
 				}
 			}
 			else
@@ -382,7 +382,7 @@ public class StepNet : MonoBehaviour
 					if ( totalCount > StepNetDataManager.Instance.rowsPerPage )
 					{
 						allowArrows = true;
-						totalPages = Mathf.FloorToInt( ( float )( totalCount - 1 ) / ( float )StepNetDataManager.Instance.rowsPerPage );
+						totalPages = Mathf.FloorToInt( ( float )( totalCount - 1 ) / StepNetDataManager.Instance.rowsPerPage );
 					}
 				}
 			}
